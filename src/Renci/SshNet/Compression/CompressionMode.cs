@@ -1,0 +1,11 @@
+namespace Renci.SshNet.Compression
+{
+    /// <summary>
+    /// Compress is the first member, so it is the default value.
+    /// </summary>
+    public enum CompressionMode
+    {
+        Compress,
+        Decompress
+    }
+}
