@@ -261,9 +261,9 @@ namespace DalraLor
 
                     // This flag is set before the reader opens, so owner-password PDFs can still
                     // be read and copied.
-                    try { PdfReader.unethicalreading = true; } catch { }
+                    try { PdfReader.AllowOpenWithFullPermissions = true; } catch { }
                     PdfReader reader = new PdfReader(rec.file_content);
-                    try { PdfReader.unethicalreading = true; } catch { }
+                    try { PdfReader.AllowOpenWithFullPermissions = true; } catch { }
 
                     for (int i = 0; i < reader.NumberOfPages; i++)
                     {
@@ -308,9 +308,9 @@ namespace DalraLor
         {
             using (MemoryStream ms = new MemoryStream())
             {
-                try { PdfReader.unethicalreading = true; } catch { }
+                try { PdfReader.AllowOpenWithFullPermissions = true; } catch { }
                 PdfReader reader = new PdfReader(bytes_in);
-                try { PdfReader.unethicalreading = true; } catch { }
+                try { PdfReader.AllowOpenWithFullPermissions = true; } catch { }
 
                 reader.RemoveFields();
                 reader.RemoveAnnotations();

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using EllieMae.Encompass.Client;
 using EllieMae.Encompass.BusinessObjects.Loans;
-using EllieMae.Encompass.Forms;
 
 namespace BelroRen.UI
 {

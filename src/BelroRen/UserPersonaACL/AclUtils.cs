@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Encompass = EllieMae.Encompass;
 
 namespace BelroRen.UserPersonaACL
 {
+    using Encompass = EllieMae.Encompass;
+
     /// <summary>
     /// Utility functions for reading Encompass user personas
     /// </summary>
