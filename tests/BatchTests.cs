@@ -20,13 +20,15 @@ namespace LoanExport.Tests
 		static readonly string[] arrButtons = { "btnSettings", "btnExport", "btnBatchExport", "btnErrorReport" };
 		readonly string sStore = Path.Combine(Path.GetTempPath(), "batch-" + Guid.NewGuid().ToString("N"));
 		readonly PartnerServer server;
-		readonly Session session = TestUtil.NewSession();
+		readonly string sData = TestUtil.CopySampleData();
+		readonly Session session;
 		readonly RecSETTINGS settings;
 
 		public BatchTests()
 		{
 			server = new PartnerServer(0, "ddapi", "ddapi-pass", sStore);
 			server.Start();
+			session = TestUtil.NewSession("admin", sData);
 			settings = new CustomDataFile(session, "DortaDorLoanExport.xml").DeserializeXML<RecSETTINGS>();
 			settings.SymeRioURL = server.RootUrl;
 		}
@@ -35,7 +37,7 @@ namespace LoanExport.Tests
 		{
 			server.Stop();
 			Directory.Delete(sStore, true);
-			Directory.Delete(DataFolder(), true);
+			Directory.Delete(sData, true);
 		}
 
 		[Fact]
@@ -48,7 +50,7 @@ namespace LoanExport.Tests
 			Assert.Equal(arrButtons.Select(s => s + "_Click"), arrButtons.Select(s => ClickHandler(plugin, s)));
 			Assert.Equal("Loan Export Review", Settings(plugin).LoanExportReviewFormName);
 
-			File.Delete(Path.Combine(DataFolder(), "CustomData", "DortaDorLoanExport.xml"));
+			File.Delete(Path.Combine(sData, "CustomData", "DortaDorLoanExport.xml"));
 			TestUtil.UI(() => plugin = NewPlugin(loan, arrButtons));
 			Assert.StartsWith("Settings file is missing or cannot be read: DortaDorLoanExport.xml", TestUtil.Messages.Single());
 			Assert.Empty(Settings(plugin).lstLoanFolders);
@@ -59,10 +61,10 @@ namespace LoanExport.Tests
 		public void BatchExport_ExportsEachFlaggedLoan_LogsAndCommitsTheResult()
 		{
 			Session other = new Session();
-			other.Start(DataFolder(), "lofficer");
+			other.Start(sData, "lofficer");
 			Loan loanLocked = Open(other, "1001");
 			loanLocked.Lock();
-			string sLog = Path.Combine(DataFolder(), "batch.log");
+			string sLog = Path.Combine(sData, "batch.log");
 
 			string[] arrRows = RunBatch(sLog, false, out string sLastLine);
 			loanLocked.Close();
@@ -87,7 +89,7 @@ namespace LoanExport.Tests
 		[Fact]
 		public void BatchExport_StopEndsTheRunAfterTheCurrentLoan()
 		{
-			string sLog = Path.Combine(DataFolder(), "batch.log");
+			string sLog = Path.Combine(sData, "batch.log");
 
 			string[] arrRows = RunBatch(sLog, true, out string sLastLine);
 
@@ -191,13 +193,6 @@ namespace LoanExport.Tests
 		{
 			Loan loan = Open(session, sNumber);
 			return arrSuffix.Select(s => (string)loan.Fields["CX.DD.EXPORT." + s].Value).ToArray();
-		}
-
-		/// <summary>The stand-in session's (temp) data folder.</summary>
-		private string DataFolder()
-		{
-			object data = typeof(Session).GetField("Data", NonPublic).GetValue(session);
-			return (string)data.GetType().GetField("sFolder", NonPublic).GetValue(data);
 		}
 	}
 }

@@ -16,7 +16,7 @@ namespace LoanExport.Tests
 {
 	public class ExportThisLoanTests : IDisposable
 	{
-		readonly string sDir = Path.Combine(Path.GetTempPath(), "ExportThisLoan_" + Guid.NewGuid().ToString("N"));
+		readonly string sDir = TestUtil.CopySampleData();
 		readonly string sStore;
 		readonly PartnerServer server;
 		readonly Session session = new Session();
@@ -25,19 +25,10 @@ namespace LoanExport.Tests
 
 		public ExportThisLoanTests()
 		{
-			string sRoot = AppDomain.CurrentDomain.BaseDirectory;
-			while (!Directory.Exists(Path.Combine(sRoot, "stubs", "SampleData"))) sRoot = Path.GetDirectoryName(sRoot.TrimEnd(Path.DirectorySeparatorChar));
-			string sSrc = Path.Combine(sRoot, "stubs", "SampleData");
-			foreach (string sFile in Directory.GetFiles(sSrc, "*", SearchOption.AllDirectories))
-			{
-				string sDest = Path.Combine(sDir, "data", sFile.Substring(sSrc.Length + 1));
-				Directory.CreateDirectory(Path.GetDirectoryName(sDest));
-				File.Copy(sFile, sDest);
-			}
 			sStore = Path.Combine(sDir, "store");
 			server = new PartnerServer(0, "ddapi", "ddapi-pass", sStore);
 			server.Start();
-			session.Start(Path.Combine(sDir, "data"), "admin");
+			session.Start(sDir, "admin");
 			settings = new CustomDataFile(session, "DortaDorLoanExport.xml").DeserializeXML<RecSETTINGS>();
 			settings.SymeRioURL = server.RootUrl;
 		}
@@ -56,7 +47,7 @@ namespace LoanExport.Tests
 		{
 			settings.UseSFTP = bUseSftp;
 			OpenLoan("1001");
-			string sLoanFile = File.ReadAllText(Path.Combine(sDir, "data", "Loans", "1001.xml"));
+			string sLoanFile = File.ReadAllText(Path.Combine(sDir, "Loans", "1001.xml"));
 
 			RunForm(frm =>
 			{
@@ -77,7 +68,7 @@ namespace LoanExport.Tests
 			Assert.Equal(new[] { "X", sUuid, "" }, Fields("SUCCESS", "SUCCESSID", "ERROR"));
 			Assert.NotEqual("", Fields("TIME")[0]);
 			Assert.True(LOAN.Locked);
-			Assert.Equal(sLoanFile, File.ReadAllText(Path.Combine(sDir, "data", "Loans", "1001.xml")));
+			Assert.Equal(sLoanFile, File.ReadAllText(Path.Combine(sDir, "Loans", "1001.xml")));
 		}
 
 		[Fact]

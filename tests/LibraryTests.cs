@@ -25,10 +25,7 @@ namespace LoanExport.Tests
 			{
 				if (s_session == null)
 				{
-					DirectoryInfo di = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-					while (!Directory.Exists(Path.Combine(di.FullName, "stubs", "SampleData"))) di = di.Parent;
-					s_session = new Session();
-					s_session.Start(Path.Combine(di.FullName, "stubs", "SampleData"), "admin");
+					s_session = TestUtil.NewSession("admin", TestUtil.SampleDataFolder);
 				}
 				return s_session;
 			}

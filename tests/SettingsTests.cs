@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -17,7 +16,7 @@ namespace LoanExport.Tests
 		[Fact]
 		public void OkSavesEverySettingAndFormPluginReloadsIt()
 		{
-			WithPlugin((plugin, sDir) =>
+			WithPlugin(plugin =>
 			{
 				TestUtil.OnNextDialog(f =>
 				{
@@ -39,7 +38,14 @@ namespace LoanExport.Tests
 
 					T<TabControl>(f, "tabSettings").SelectedIndex = 2;
 					AddFieldRow(f, "investor", 0, true);
-					FieldText(f, "ctrlMapField", "2000");
+					TestUtil.OnNextDialog(l =>
+					{
+						T<TextBox>(l, "txtFilter").Text = "investor file";
+						Assert.True(TestUtil.WaitFor(() => T<ListView>(l, "lvFields").Items.Count == 1));
+						T<ListView>(l, "lvFields").Items[0].Selected = true;
+						T<Button>(l, "btnOK").PerformClick();
+					});
+					T<Button>(T<Control>(f, "ctrlMapField"), "btnLookup").PerformClick();
 					AddFieldRow(f, "fixed", 1, false);
 					T<TextBox>(f, "txtFixedValue").Text = "V1";
 					AddFieldRow(f, "coborr", 2, false);
@@ -90,10 +96,10 @@ namespace LoanExport.Tests
 		[Fact]
 		public void OkRefusesUnknownFieldAndNonReportingStatusField()
 		{
-			WithPlugin((plugin, sDir) =>
+			WithPlugin(plugin =>
 			{
-				string sFile = Path.Combine(sDir, "CustomData", "DortaDorLoanExport.xml");
-				string sBefore = File.ReadAllText(sFile);
+				DataExchange dx = plugin.Loan.Session.DataExchange;
+				byte[] arrBefore = dx.GetCustomDataObject("DortaDorLoanExport.xml").Data;
 				string[] arrMessages = null;
 				bool bStillOpen = false;
 				TestUtil.OnNextDialog(f =>
@@ -115,7 +121,7 @@ namespace LoanExport.Tests
 				Assert.Equal(2, arrMessages.Length);
 				Assert.Contains("NO.SUCH.FIELD", arrMessages[0]);
 				Assert.Contains("CX.DD.NOTES", arrMessages[1]);
-				Assert.Equal(sBefore, File.ReadAllText(sFile));
+				Assert.Equal(arrBefore, dx.GetCustomDataObject("DortaDorLoanExport.xml").Data);
 				Assert.Equal("CX.DD.EXPORT.ERROR", LoadedSettings(plugin).EncompassFieldID_Error);
 			});
 		}
@@ -123,57 +129,51 @@ namespace LoanExport.Tests
 		[Fact]
 		public void DocumentAndFileFilters()
 		{
-			string sDir = CopySampleData();
-			try
-			{
-				Session session = new Session();
-				session.Start(sDir, "admin");
-				Loan loan = session.Loans.Open(session.Loans.Query(new StringFieldCriterion("Loan.LoanNumber", "1001", StringFieldMatchType.Exact, true))[0].Guid);
-				TrackedDocument docCD = loan.Log.TrackedDocuments.GetDocumentsByTitle("Closing Disclosure").Cast<TrackedDocument>().First();
-				TrackedDocument docNotes = loan.Log.TrackedDocuments.GetDocumentsByTitle("Underwriting Notes").Cast<TrackedDocument>().First();
+			Loan loan = OpenLoan1001(TestUtil.NewSession());
+			TrackedDocument docCD = loan.Log.TrackedDocuments.GetDocumentsByTitle("Closing Disclosure").Cast<TrackedDocument>().First();
+			TrackedDocument docNotes = loan.Log.TrackedDocuments.GetDocumentsByTitle("Underwriting Notes").Cast<TrackedDocument>().First();
 
-				var map = new RecSETTINGS.RecOneDocMap();
-				Assert.True(map.DocFilterMatches(docCD));
-				Assert.Equal(new[] { "CD Draft", "CD Final" }, map.GetMatchingFiles(docCD).Select(a => a.Title));
-				map.DocFilter = "UNDERWRITER notes";
-				map.FileFilter = "final cd";
-				Assert.False(map.DocFilterMatches(docCD));
-				Assert.True(map.DocFilterMatches(docNotes));
-				Assert.Equal(new[] { "CD Final" }, map.GetMatchingFiles(docCD).Select(a => a.Title));
-				Assert.Empty(map.GetMatchingFiles(docNotes));
+			var map = new RecSETTINGS.RecOneDocMap();
+			Assert.True(map.DocFilterMatches(docCD));
+			Assert.Equal(new[] { "CD Draft", "CD Final" }, map.GetMatchingFiles(docCD).Select(a => a.Title));
+			map.DocFilter = "UNDERWRITER notes";
+			map.FileFilter = "final cd";
+			Assert.False(map.DocFilterMatches(docCD));
+			Assert.True(map.DocFilterMatches(docNotes));
+			Assert.Equal(new[] { "CD Final" }, map.GetMatchingFiles(docCD).Select(a => a.Title));
+			Assert.Empty(map.GetMatchingFiles(docNotes));
 
-				var match = new RecSETTINGS.RecOneDocMap_EncompassDocMatch { DocTitle = "  closing DISCLOSURE " };
-				Assert.True(match.DocTitleMatches(docCD));
-				Assert.False(match.DocTitleMatches(docNotes));
-				loan.Close();
-			}
-			finally { Directory.Delete(sDir, true); }
+			var match = new RecSETTINGS.RecOneDocMap_EncompassDocMatch { DocTitle = "  closing DISCLOSURE " };
+			Assert.True(match.DocTitleMatches(docCD));
+			Assert.False(match.DocTitleMatches(docNotes));
+			loan.Close();
 		}
 
 		// ----------------------------------------------------------
 
-		private static void WithPlugin(Action<ElteVel.FormPlugin, string> test)
+		private static Loan OpenLoan1001(Session session)
 		{
-			string sDir = CopySampleData();
+			return session.Loans.Open(session.Loans.Query(new StringFieldCriterion("Loan.LoanNumber", "1001", StringFieldMatchType.Exact, true))[0].Guid);
+		}
+
+		private static void WithPlugin(Action<ElteVel.FormPlugin> test)
+		{
 			Loan loan = null;
 			try
 			{
 				TestUtil.UI(() =>
 				{
-					Session session = new Session();
-					session.Start(sDir, "admin");
-					loan = session.Loans.Open(session.Loans.Query(new StringFieldCriterion("Loan.LoanNumber", "1001", StringFieldMatchType.Exact, true))[0].Guid);
+					loan = OpenLoan1001(TestUtil.NewSession());
 					loan.Lock();
 					var plugin = new ElteVel.FormPlugin();
 					plugin.AttachForm(loan, "btnSettings");
 					plugin.CreateControls();
-					test(plugin, sDir);
+					test(plugin);
 				});
 			}
 			finally
 			{
 				if (loan != null) loan.Close();
-				Directory.Delete(sDir, true);
 			}
 		}
 
@@ -204,21 +204,6 @@ namespace LoanExport.Tests
 		private static C T<C>(Control parent, string sName) where C : Control
 		{
 			return TestUtil.Find<C>(parent, sName);
-		}
-
-		private static string CopySampleData()
-		{
-			string sRoot = AppDomain.CurrentDomain.BaseDirectory;
-			while (!Directory.Exists(Path.Combine(sRoot, "stubs", "SampleData"))) sRoot = Path.GetDirectoryName(sRoot.TrimEnd(Path.DirectorySeparatorChar));
-			string sSrc = Path.Combine(sRoot, "stubs", "SampleData");
-			string sDir = Path.Combine(Path.GetTempPath(), "SettingsTests_" + Guid.NewGuid().ToString("N"));
-			foreach (string sFile in Directory.GetFiles(sSrc, "*", SearchOption.AllDirectories))
-			{
-				string sDest = Path.Combine(sDir, sFile.Substring(sSrc.Length + 1));
-				Directory.CreateDirectory(Path.GetDirectoryName(sDest));
-				File.Copy(sFile, sDest);
-			}
-			return sDir;
 		}
 	}
 }

@@ -120,19 +120,27 @@ namespace LoanExport.Tests
 			}
 		}
 
-		/// <summary>Starts a stand-in session as admin on a fresh temp copy of stubs/SampleData.</summary>
-		public static EllieMae.Encompass.Client.Session NewSession(string sUserID = "admin")
+		/// <summary>The repository's stubs/SampleData folder.</summary>
+		public static readonly string SampleDataFolder = System.IO.Path.GetFullPath(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/SampleData"));
+
+		/// <summary>Copies stubs/SampleData to a new temp folder and gives its path.</summary>
+		public static string CopySampleData()
 		{
-			string sFrom = System.IO.Path.GetFullPath(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/SampleData"));
 			string sTo = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "le-" + Guid.NewGuid().ToString("N"));
-			foreach (string sFile in System.IO.Directory.GetFiles(sFrom, "*", System.IO.SearchOption.AllDirectories))
+			foreach (string sFile in System.IO.Directory.GetFiles(SampleDataFolder, "*", System.IO.SearchOption.AllDirectories))
 			{
-				string sDest = sTo + sFile.Substring(sFrom.Length);
+				string sDest = sTo + sFile.Substring(SampleDataFolder.Length);
 				System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(sDest));
 				System.IO.File.Copy(sFile, sDest);
 			}
+			return sTo;
+		}
+
+		/// <summary>Starts a stand-in session on the folder (a fresh temp copy of stubs/SampleData by default).</summary>
+		public static EllieMae.Encompass.Client.Session NewSession(string sUserID = "admin", string sFolder = null)
+		{
 			var session = new EllieMae.Encompass.Client.Session();
-			session.Start(sTo, sUserID);
+			session.Start(sFolder ?? CopySampleData(), sUserID);
 			return session;
 		}
 

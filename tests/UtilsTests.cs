@@ -53,7 +53,7 @@ namespace LoanExport.Tests
 		[Fact]
 		public void CustomDataFileRoundTrip()
 		{
-			string sDir = CopySampleData();
+			string sDir = TestUtil.CopySampleData();
 			try
 			{
 				Session session = new Session();
@@ -70,21 +70,6 @@ namespace LoanExport.Tests
 				Assert.Throws<InvalidOperationException>(() => file.DeserializeXML<RecTest>());
 			}
 			finally { Directory.Delete(sDir, true); }
-		}
-
-		private static string CopySampleData()
-		{
-			string sRoot = AppDomain.CurrentDomain.BaseDirectory;
-			while (!Directory.Exists(Path.Combine(sRoot, "stubs", "SampleData"))) sRoot = Path.GetDirectoryName(sRoot.TrimEnd(Path.DirectorySeparatorChar));
-			string sSrc = Path.Combine(sRoot, "stubs", "SampleData");
-			string sDir = Path.Combine(Path.GetTempPath(), "UtilsTests_" + Guid.NewGuid().ToString("N"));
-			foreach (string sFile in Directory.GetFiles(sSrc, "*", SearchOption.AllDirectories))
-			{
-				string sDest = Path.Combine(sDir, sFile.Substring(sSrc.Length + 1));
-				Directory.CreateDirectory(Path.GetDirectoryName(sDest));
-				File.Copy(sFile, sDest);
-			}
-			return sDir;
 		}
 	}
 }

@@ -51,7 +51,7 @@ namespace AclExample
             {
                 string sXml = ToXml();
                 if (sXml == sSavedXml) return;
-                File.WriteAllText(sXmlPath, sXml, Encoding.Unicode);
+                using (StreamWriter sw = new StreamWriter(sXmlPath)) xs.Serialize(sw, ACL);
                 sSavedXml = sXml;
                 ShowChecks();
             };

@@ -14,6 +14,7 @@ namespace DalraLor
         private Session SESSION = null;
         private RecSETTINGS SETTINGS = null;     // a copy: Cancel leaves the caller's settings as they were
         private bool bLoading = false;
+        private RecSETTINGS.RecOneFieldMap recFieldMapEdit = null;  // the row shown in the edit box
 
         // --------------------------------------------------
 
@@ -106,7 +107,10 @@ namespace DalraLor
 
         private void ShowFieldMapEdit()
         {
+            // the field ID box reports its text after a pause, so the row being left takes it now
+            ApplyFieldMapEdit();
             RecSETTINGS.RecOneFieldMap R = SelectedFieldMap();
+            recFieldMapEdit = R;
             bLoading = true;
             grpFieldMapEdit.Enabled = (R != null);
             if (R == null) R = new RecSETTINGS.RecOneFieldMap();
@@ -127,12 +131,12 @@ namespace DalraLor
             txtFixedValue.Enabled = (eType == RecSETTINGS.FieldMapType.Value);
             cboFunction.Enabled = (eType == RecSETTINGS.FieldMapType.Function);
             lblFunctionFields.Text = "Required fields: "
-                + string.Join(", ", FIELD_MAP_FUNCTIONS.GetSpecialFunctionRequiredFields(cboFunction.Text));
+                + string.Join(",", FIELD_MAP_FUNCTIONS.GetSpecialFunctionRequiredFields(cboFunction.Text));
         }
 
         private void ApplyFieldMapEdit()
         {
-            RecSETTINGS.RecOneFieldMap R = SelectedFieldMap();
+            RecSETTINGS.RecOneFieldMap R = recFieldMapEdit;
             if (bLoading || R == null) return;
             R.ExportFieldID = txtExportFieldID.Text.Trim();
             R.MapType = UtilsUI.GetEnumComboSelection<RecSETTINGS.FieldMapType>(cboMapType, null);
@@ -142,8 +146,11 @@ namespace DalraLor
             R.RequiredField = chkRequiredField.Checked;
 
             string[] arrRow = FieldMapRow(R);
-            ListViewItem lvi = lvFieldMap.SelectedItems[0];
-            for (int i = 0; i < arrRow.Length; i++) lvi.SubItems[i].Text = arrRow[i];
+            foreach (ListViewItem lvi in lvFieldMap.Items)
+            {
+                if (lvi.Tag == R)
+                    for (int i = 0; i < arrRow.Length; i++) lvi.SubItems[i].Text = arrRow[i];
+            }
             EnableFieldMapEdit();
         }
 
