@@ -10,6 +10,7 @@ namespace BelroRen.UserPersonaACL
         private Session      SESSION          = null;
         private List<string> lstHideUserIDs   = null;
         public  string       SELECTED_USERID  = null;
+        protected string     sSelectUserID    = null;
 
         public FrmAddBypassUser(Session session, List<string> lstHideUserIDs)
         {
@@ -23,7 +24,7 @@ namespace BelroRen.UserPersonaACL
         {
             try
             {
-                ctrlSelectUser.INIT(SESSION, lstHideUserIDs);
+                ctrlSelectUser.INIT(SESSION, lstHideUserIDs, sSelectUserID);
             }
             catch (Exception ex) { Utils.MsgBox_ErrorOK("Error: " + ex.Message); }
         }

@@ -1,61 +1,34 @@
-using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using EllieMae.Encompass.Client;
 
 namespace BelroRen.UserPersonaACL
 {
-    public partial class FrmAddEditUserAccess : Form
+    /// <summary>
+    /// The bypass user picker, preselecting the edited user. A null record adds a new one;
+    /// otherwise OK sets the chosen user ID on the given record.
+    /// </summary>
+    public class FrmAddEditUserAccess : FrmAddBypassUser
     {
-        private Session              SESSION         = null;
-        private List<string>         lstHideUserIDs  = null;
-        public  RecACL.RecUserAccess USER_ACCESS     = null;
+        public RecACL.RecUserAccess USER_ACCESS = null;
 
-        /// <summary>
-        /// A null record adds a new one. Otherwise OK sets the chosen user ID on the given record.
-        /// </summary>
         public FrmAddEditUserAccess(Session session, RecACL.RecUserAccess ua, List<string> lstHideUserIDs)
+            : base(session, lstHideUserIDs)
         {
-            SESSION = session;
             USER_ACCESS = ua;
-            this.lstHideUserIDs = lstHideUserIDs;
-
-            InitializeComponent();
+            this.Name = "FrmAddEditUserAccess";
+            this.Text = (ua == null) ? "Add User" : "Edit User";
+            if (ua != null) sSelectUserID = ua.UserID;
         }
 
-        private void FrmAddEditUserAccess_Load(object sender, EventArgs e)
+        protected override void OnFormClosed(FormClosedEventArgs e)
         {
-            try
+            if (DialogResult == DialogResult.OK)
             {
-                string sSelectUserID = null;
-                if (USER_ACCESS != null)
-                {
-                    this.Text = "Edit User";
-                    sSelectUserID = USER_ACCESS.UserID;
-                }
-                ctrlSelectUser.INIT(SESSION, lstHideUserIDs, sSelectUserID);
+                if (USER_ACCESS == null) USER_ACCESS = new RecACL.RecUserAccess();
+                USER_ACCESS.UserID = SELECTED_USERID;
             }
-            catch (Exception ex) { Utils.MsgBox_ErrorOK("Error: " + ex.Message); }
-        }
-
-        private void ctrlSelectUser_OnDoubleClick(object sender, EventArgs e)
-        {
-            btnOK_Click(null, null);
-        }
-
-        private void btnOK_Click(object sender, EventArgs e)
-        {
-            try
-            {
-                string sUserID = ctrlSelectUser.GetSelectedUserID();
-                if (sUserID != null)
-                {
-                    if (USER_ACCESS == null) USER_ACCESS = new RecACL.RecUserAccess();
-                    USER_ACCESS.UserID = sUserID;
-                    DialogResult = DialogResult.OK;
-                }
-            }
-            catch (Exception ex) { Utils.MsgBox_ErrorOK("Error: " + ex.Message); }
+            base.OnFormClosed(e);
         }
     }
 }
