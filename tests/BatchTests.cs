@@ -29,7 +29,7 @@ namespace LoanExport.Tests
 			server = new PartnerServer(0, "ddapi", "ddapi-pass", sStore);
 			server.Start();
 			session = TestUtil.NewSession("admin", sData);
-			settings = new CustomDataFile(session, "DortaDorLoanExport.xml").DeserializeXML<RecSETTINGS>();
+			settings = TestUtil.Settings(session);
 			settings.SymeRioURL = server.RootUrl;
 		}
 
@@ -43,18 +43,18 @@ namespace LoanExport.Tests
 		[Fact]
 		public void CreateControls_LinksTheButtons_MissingSettingsFileGivesMessageAndEmptySettings()
 		{
-			Loan loan = Open(session, "1001");
+			Loan loan = TestUtil.OpenLoan(session, "1001");
 			ElteVel.FormPlugin plugin = null;
 			TestUtil.UI(() => plugin = NewPlugin(loan, arrButtons));
 			Assert.Empty(TestUtil.Messages);
 			Assert.Equal(arrButtons.Select(s => s + "_Click"), arrButtons.Select(s => ClickHandler(plugin, s)));
-			Assert.Equal("Loan Export Review", Settings(plugin).LoanExportReviewFormName);
+			Assert.Equal("Loan Export Review", TestUtil.PluginSettings(plugin).LoanExportReviewFormName);
 
 			File.Delete(Path.Combine(sData, "CustomData", "DortaDorLoanExport.xml"));
 			TestUtil.UI(() => plugin = NewPlugin(loan, arrButtons));
 			Assert.StartsWith("Settings file is missing or cannot be read: DortaDorLoanExport.xml", TestUtil.Messages.Single());
-			Assert.Empty(Settings(plugin).lstLoanFolders);
-			Assert.Equal("", Settings(plugin).LoanExportReviewFormName);
+			Assert.Empty(TestUtil.PluginSettings(plugin).lstLoanFolders);
+			Assert.Equal("", TestUtil.PluginSettings(plugin).LoanExportReviewFormName);
 		}
 
 		[Fact]
@@ -62,7 +62,7 @@ namespace LoanExport.Tests
 		{
 			Session other = new Session();
 			other.Start(sData, "lofficer");
-			Loan loanLocked = Open(other, "1001");
+			Loan loanLocked = TestUtil.OpenLoan(other, "1001");
 			loanLocked.Lock();
 			string sLog = Path.Combine(sData, "batch.log");
 
@@ -101,7 +101,7 @@ namespace LoanExport.Tests
 		[Fact]
 		public void ErrorReport_ListsFailedLoans_OpenSelectedLoanGoesToTheReviewForm()
 		{
-			Loan loan = Open(session, "1001");
+			Loan loan = TestUtil.OpenLoan(session, "1001");
 			loan.Lock();
 			EncompassApplication.Start(session, loan, "Loan Export");
 			string[] arrListed = null;
@@ -178,20 +178,9 @@ namespace LoanExport.Tests
 			return ((Delegate)d.Target).Method.Name;
 		}
 
-		private static RecSETTINGS Settings(ElteVel.FormPlugin plugin)
-		{
-			object fh = typeof(ElteVel.FormPlugin).GetField("fh", NonPublic).GetValue(plugin);
-			return (RecSETTINGS)fh.GetType().GetField("SETTINGS", NonPublic).GetValue(fh);
-		}
-
-		private static Loan Open(Session s, string sNumber)
-		{
-			return s.Loans.Open(s.Loans.Query(new StringFieldCriterion("Loan.LoanNumber", sNumber, StringFieldMatchType.Exact, true))[0].Guid);
-		}
-
 		private string[] Fields(string sNumber, params string[] arrSuffix)
 		{
-			Loan loan = Open(session, sNumber);
+			Loan loan = TestUtil.OpenLoan(session, sNumber);
 			return arrSuffix.Select(s => (string)loan.Fields["CX.DD.EXPORT." + s].Value).ToArray();
 		}
 	}

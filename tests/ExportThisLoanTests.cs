@@ -29,7 +29,7 @@ namespace LoanExport.Tests
 			server = new PartnerServer(0, "ddapi", "ddapi-pass", sStore);
 			server.Start();
 			session.Start(sDir, "admin");
-			settings = new CustomDataFile(session, "DortaDorLoanExport.xml").DeserializeXML<RecSETTINGS>();
+			settings = TestUtil.Settings(session);
 			settings.SymeRioURL = server.RootUrl;
 		}
 
@@ -115,7 +115,7 @@ namespace LoanExport.Tests
 
 		private void OpenLoan(string sLoanNumber)
 		{
-			LOAN = session.Loans.Open(session.Loans.Query(new StringFieldCriterion("Loan.LoanNumber", sLoanNumber, StringFieldMatchType.Exact, true))[0].Guid);
+			LOAN = TestUtil.OpenLoan(session, sLoanNumber);
 			LOAN.Lock();
 		}
 

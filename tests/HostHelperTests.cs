@@ -16,16 +16,6 @@ namespace LoanExport.Tests
 {
 	public class HostHelperTests
 	{
-		internal static Loan OpenLoan(Session session, string sNumber)
-		{
-			return session.Loans.Open(session.Loans.Query(new StringFieldCriterion("Loan.LoanNumber", sNumber, StringFieldMatchType.Exact, true))[0].Guid);
-		}
-
-		internal static RecSETTINGS Settings(Session session)
-		{
-			return new CustomDataFile(session, "DortaDorLoanExport.xml").DeserializeXML<RecSETTINGS>();
-		}
-
 		[Fact]
 		public void RDBFieldChecker_PrefixCaseAndListMessage()
 		{
@@ -45,7 +35,7 @@ namespace LoanExport.Tests
 		public void GetLoans_FoldersFiltersAndSort()
 		{
 			Session session = TestUtil.NewSession();
-			RecSETTINGS settings = Settings(session);
+			RecSETTINGS settings = TestUtil.Settings(session);
 			Func<RecOneLoanSummary.QueryType, string> list = q => string.Join(" ",
 				RecOneLoanSummary.GetLoans(session, settings, q).Select(r => r.LoanFolder + ":" + r.LoanNumber));
 			Assert.Equal("Closed Loans:1002 Closed Loans:1003 My Pipeline:1001 My Pipeline:1005", list(RecOneLoanSummary.QueryType.ForExport));
@@ -55,7 +45,7 @@ namespace LoanExport.Tests
 
 			foreach (string[] arr in new[] { new[] { "1001", "2000", "INV-1" }, new[] { "1002", "CX.DD.EXPORT.SUCCESS", "X" }, new[] { "1005", "CX.DD.EXPORT", "" } })
 			{
-				Loan loan = OpenLoan(session, arr[0]);
+				Loan loan = TestUtil.OpenLoan(session, arr[0]);
 				loan.Lock();
 				loan.Fields[arr[1]].Value = arr[2];
 				loan.Commit();
@@ -75,7 +65,7 @@ namespace LoanExport.Tests
 		[Fact]
 		public void FieldEqualsToValue_ByFormat()
 		{
-			Loan loan = OpenLoan(TestUtil.NewSession(), "1001");
+			Loan loan = TestUtil.OpenLoan(TestUtil.NewSession(), "1001");
 			Func<string, string, bool> eq = (sID, sValue) => UtilsE.FieldEqualsToValue(loan, sID, sValue, null);
 			Assert.True(eq("4002", " smith "));
 			Assert.False(eq("364", "01001"));
@@ -107,7 +97,7 @@ namespace LoanExport.Tests
 		public void SetFieldNoRules_RestoresRulesFlagAndKeepsMessage()
 		{
 			Session session = TestUtil.NewSession();
-			Loan loan = OpenLoan(session, "1001");
+			Loan loan = TestUtil.OpenLoan(session, "1001");
 			UtilsE.SetFieldNoRules(loan, "1109", "$1,500");
 			Assert.Equal("1500.00", loan.Fields["1109"].UnformattedValue);
 			Assert.True(loan.BusinessRulesEnabled);
@@ -118,7 +108,7 @@ namespace LoanExport.Tests
 			loan.BusinessRulesEnabled = false;
 			UtilsE.SetFieldNoRules(loan, "4000", loan.BorrowerPairs[0], "Jim");
 			Assert.Equal("Jim", loan.Fields["4000"].UnformattedValue);
-			Assert.Throws<Exception>(() => UtilsE.SetFieldNoRules(loan, "4000", OpenLoan(session, "1002").BorrowerPairs[0], "X"));
+			Assert.Throws<Exception>(() => UtilsE.SetFieldNoRules(loan, "4000", TestUtil.OpenLoan(session, "1002").BorrowerPairs[0], "X"));
 			Assert.False(loan.BusinessRulesEnabled);
 		}
 
@@ -126,7 +116,7 @@ namespace LoanExport.Tests
 		public void DocumentAndConditionHelpers_ReadNonPublicMembers()
 		{
 			Session session = TestUtil.NewSession();
-			Loan loan = OpenLoan(session, "1001");
+			Loan loan = TestUtil.OpenLoan(session, "1001");
 			TrackedDocument doc = UtilsE.AllDocumentsWithTitle(loan, "appraisal").Single();
 			Assert.Equal("Full appraisal of the property", UtilsE.Doc_GetDescription(doc));
 			UtilsE.Doc_SetDescription(doc, null);

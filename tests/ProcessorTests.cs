@@ -11,7 +11,6 @@ using EllieMae.Encompass.BusinessObjects.Loans;
 using EllieMae.Encompass.Client;
 using iTextSharp.text.pdf;
 using Xunit;
-using static LoanExport.Tests.HostHelperTests;
 
 namespace LoanExport.Tests
 {
@@ -34,9 +33,9 @@ namespace LoanExport.Tests
 		public void SpecialFunctions_OnSampleLoans()
 		{
 			Session session = TestUtil.NewSession();
-			Func<string, string, string> run = (sLoan, sFunc) => new FIELD_MAP_FUNCTIONS(OpenLoan(session, sLoan)).ExecSpecialFunction(sFunc);
+			Func<string, string, string> run = (sLoan, sFunc) => new FIELD_MAP_FUNCTIONS(TestUtil.OpenLoan(session, sLoan)).ExecSpecialFunction(sFunc);
 			Assert.Equal("P R R P", string.Join(" ", new[] { "1001", "1002", "1003", "1005" }.Select(s => run(s, "Special_LoanPurposeTranslation"))));
-			Loan loan = OpenLoan(session, "1004");
+			Loan loan = TestUtil.OpenLoan(session, "1004");
 			loan.Fields["19"].Value = "Other";
 			Assert.Equal("Other", new FIELD_MAP_FUNCTIONS(loan).Special_LoanPurposeTranslation());
 			Assert.Equal("071000013 123456789012", run("1001", "Special_BankABANumber") + " " + run("1001", "Special_BankAccountNumber"));
@@ -76,8 +75,8 @@ namespace LoanExport.Tests
 		public void ReadLoanData_ValuesDocsAndMergedPdf()
 		{
 			Session session = TestUtil.NewSession();
-			RecSETTINGS settings = Settings(session);
-			Loan loan = OpenLoan(session, "1001");
+			RecSETTINGS settings = TestUtil.Settings(session);
+			Loan loan = TestUtil.OpenLoan(session, "1001");
 			List<string> lstProgress = new List<string>();
 			LOAN_EXPORT_PROCESSOR proc = new LOAN_EXPORT_PROCESSOR(settings, loan);
 			proc.OnUpdateProgress += s => lstProgress.Add(s);
@@ -95,7 +94,7 @@ namespace LoanExport.Tests
 
 			// an attachment stored without extension holding a PNG: detected by content and converted
 			Attachment att = loan.Attachments.AddObjectImage(new EllieMae.Encompass.BusinessObjects.DataObject(File.ReadAllBytes(Path.Combine(
-				AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/SampleData/Files/1001_front.png"))), "");
+				TestUtil.SampleDataFolder, "Files", "1001_front.png"))), "");
 			UtilsE.AllDocumentsWithTitle(loan, "Property Photos")[0].Attach(att);
 			int nAttachments = loan.Attachments.Count;
 			proc.ReadLoanData();
@@ -110,10 +109,10 @@ namespace LoanExport.Tests
 		public void ReadLoanData_DuplicatesRequiredFieldsAndMissingDocs()
 		{
 			Session session = TestUtil.NewSession();
-			RecSETTINGS settings = Settings(session);
+			RecSETTINGS settings = TestUtil.Settings(session);
 			settings.lstFieldMap.Add(Map("loan_number", RecSETTINGS.FieldMapType.Value, "dup", true));
 			settings.lstFieldMap.RemoveAll(m => m.SpecialFunction == "Special_FtpFileName");
-			LOAN_EXPORT_PROCESSOR proc = new LOAN_EXPORT_PROCESSOR(settings, OpenLoan(session, "1005"));
+			LOAN_EXPORT_PROCESSOR proc = new LOAN_EXPORT_PROCESSOR(settings, TestUtil.OpenLoan(session, "1005"));
 			proc.ReadLoanData();
 			Assert.Equal("1005", proc.dictFieldValues["loan_number"]);
 			Assert.Equal("LoanDocs_1005.pdf", proc.GetFtpFileName());
@@ -123,7 +122,7 @@ namespace LoanExport.Tests
 			settings.lstFieldMap.Add(Map("middle", RecSETTINGS.FieldMapType.Field, "4001", false));
 			settings.lstFieldMap.Add(Map("middle", RecSETTINGS.FieldMapType.Value, "M", true));
 			settings.lstFieldMap.Add(Map("blank_value", RecSETTINGS.FieldMapType.Value, "  ", true));
-			proc = new LOAN_EXPORT_PROCESSOR(settings, OpenLoan(session, "1003"));
+			proc = new LOAN_EXPORT_PROCESSOR(settings, TestUtil.OpenLoan(session, "1003"));
 			Exception ex = Assert.Throws<Exception>(() => proc.ReadLoanData());
 			Assert.Equal("Required fields are blank: loan_amount, middle, blank_value", ex.Message);
 			Assert.Null(proc.lstExportDocFiles);

@@ -65,7 +65,7 @@ namespace LoanExport.Tests
 				ClickSettings(plugin);
 				Assert.Empty(TestUtil.Messages);
 
-				RecSETTINGS S = LoadedSettings(plugin);
+				RecSETTINGS S = TestUtil.PluginSettings(plugin);
 				Assert.Equal("http://127.0.0.1:9999/", S.SymeRioURL);
 				Assert.Equal("user2", S.DortaDorApiUser);
 				Assert.Equal("api-pw2", S.GetDortaDorApiPassword());
@@ -122,14 +122,14 @@ namespace LoanExport.Tests
 				Assert.Contains("NO.SUCH.FIELD", arrMessages[0]);
 				Assert.Contains("CX.DD.NOTES", arrMessages[1]);
 				Assert.Equal(arrBefore, dx.GetCustomDataObject("DortaDorLoanExport.xml").Data);
-				Assert.Equal("CX.DD.EXPORT.ERROR", LoadedSettings(plugin).EncompassFieldID_Error);
+				Assert.Equal("CX.DD.EXPORT.ERROR", TestUtil.PluginSettings(plugin).EncompassFieldID_Error);
 			});
 		}
 
 		[Fact]
 		public void DocumentAndFileFilters()
 		{
-			Loan loan = OpenLoan1001(TestUtil.NewSession());
+			Loan loan = TestUtil.OpenLoan(TestUtil.NewSession(), "1001");
 			TrackedDocument docCD = loan.Log.TrackedDocuments.GetDocumentsByTitle("Closing Disclosure").Cast<TrackedDocument>().First();
 			TrackedDocument docNotes = loan.Log.TrackedDocuments.GetDocumentsByTitle("Underwriting Notes").Cast<TrackedDocument>().First();
 
@@ -151,11 +151,6 @@ namespace LoanExport.Tests
 
 		// ----------------------------------------------------------
 
-		private static Loan OpenLoan1001(Session session)
-		{
-			return session.Loans.Open(session.Loans.Query(new StringFieldCriterion("Loan.LoanNumber", "1001", StringFieldMatchType.Exact, true))[0].Guid);
-		}
-
 		private static void WithPlugin(Action<ElteVel.FormPlugin> test)
 		{
 			Loan loan = null;
@@ -163,7 +158,7 @@ namespace LoanExport.Tests
 			{
 				TestUtil.UI(() =>
 				{
-					loan = OpenLoan1001(TestUtil.NewSession());
+					loan = TestUtil.OpenLoan(TestUtil.NewSession(), "1001");
 					loan.Lock();
 					var plugin = new ElteVel.FormPlugin();
 					plugin.AttachForm(loan, "btnSettings");
@@ -180,12 +175,6 @@ namespace LoanExport.Tests
 		private static void ClickSettings(ElteVel.FormPlugin plugin)
 		{
 			((EllieMae.Encompass.Forms.Button)plugin.FindControl("btnSettings")).PerformClick();
-		}
-
-		private static RecSETTINGS LoadedSettings(ElteVel.FormPlugin plugin)
-		{
-			object fh = typeof(ElteVel.FormPlugin).GetField("fh", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(plugin);
-			return (RecSETTINGS)fh.GetType().GetField("SETTINGS", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fh);
 		}
 
 		private static void AddFieldRow(Form f, string sExportID, int nType, bool bRequired)

@@ -144,6 +144,26 @@ namespace LoanExport.Tests
 			return session;
 		}
 
+		/// <summary>Opens the loan with that number.</summary>
+		public static EllieMae.Encompass.BusinessObjects.Loans.Loan OpenLoan(EllieMae.Encompass.Client.Session session, string sNumber)
+		{
+			return session.Loans.Open(session.Loans.Query(new EllieMae.Encompass.Query.StringFieldCriterion("Loan.LoanNumber", sNumber, EllieMae.Encompass.Query.StringFieldMatchType.Exact, true))[0].Guid);
+		}
+
+		/// <summary>The settings saved in the session's custom data.</summary>
+		public static DalraLor.RecSETTINGS Settings(EllieMae.Encompass.Client.Session session)
+		{
+			return new BelroRen.Encompass.CustomDataFile(session, "DortaDorLoanExport.xml").DeserializeXML<DalraLor.RecSETTINGS>();
+		}
+
+		/// <summary>The SETTINGS that the plug-in's handler has loaded.</summary>
+		public static DalraLor.RecSETTINGS PluginSettings(ElteVel.FormPlugin plugin)
+		{
+			var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+			object fh = typeof(ElteVel.FormPlugin).GetField("fh", flags).GetValue(plugin);
+			return (DalraLor.RecSETTINGS)fh.GetType().GetField("SETTINGS", flags).GetValue(fh);
+		}
+
 		/// <summary>Finds a child control by name anywhere in the form.</summary>
 		public static T Find<T>(Control parent, string sName) where T : Control
 		{

@@ -487,6 +487,7 @@ namespace DalraLor
             this.txtDocTitles.Name = "txtDocTitles";
             this.txtDocTitles.Size = new System.Drawing.Size(470, 50);
             this.txtDocTitles.Multiline = true;
+            this.txtDocTitles.AcceptsReturn = true;
             this.txtDocTitles.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             this.txtDocTitles.TextChanged += new System.EventHandler(this.DocMapEdit_Changed);
             this.lblDocFilter.Location = new System.Drawing.Point(10, 112);

@@ -79,7 +79,7 @@ namespace EllieMae.Encompass.Client
             foreach (Loan loan in SESSION.Data.LoadAllLoans(SESSION))
             {
                 if (crit == null || crit.Matches(loan))
-                    lst.Add(new LoanIdentity(loan.Guid, loan.LoanNumber, loan.FolderName));
+                    lst.Add(new LoanIdentity(loan.Guid, loan.FolderName));
             }
             return new LoanIdentityList(lst);
         }

@@ -69,7 +69,7 @@ namespace EllieMae.Encompass
             foreach (XElement e in host.Elements("Folder"))
                 lstFolders.Add(new LoanFolder(Att(e, "Name"), Att(e, "DisplayName", Att(e, "Name"))));
             foreach (XElement e in host.Elements("DocumentTemplate"))
-                lstTemplates.Add(new DocumentTemplate(Att(e, "Name"), Att(e, "Description"),
+                lstTemplates.Add(new DocumentTemplate(Att(e, "Description"),
                     (DocumentTemplateType)Enum.Parse(typeof(DocumentTemplateType), Att(e, "Type", "None"))));
             LoadDescriptors();
         }

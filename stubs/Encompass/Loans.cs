@@ -57,9 +57,8 @@ namespace EllieMae.Encompass.BusinessObjects.Loans
 
     public class LoanIdentity
     {
-        internal LoanIdentity(string sGuid, string sLoanNumber, string sLoanFolder) { Guid = sGuid; LoanNumber = sLoanNumber; LoanFolder = sLoanFolder; }
+        internal LoanIdentity(string sGuid, string sLoanFolder) { Guid = sGuid; LoanFolder = sLoanFolder; }
         public string Guid { get; private set; }
-        public string LoanNumber { get; private set; }
         public string LoanFolder { get; private set; }
     }
 
@@ -383,14 +382,12 @@ namespace EllieMae.Encompass.BusinessObjects.Loans.Templates
 
         private DocTemplate docTemplate = new DocTemplate();
 
-        internal DocumentTemplate(string sName, string sDescription, DocumentTemplateType type)
+        internal DocumentTemplate(string sDescription, DocumentTemplateType type)
         {
-            Name = sName;
             docTemplate.Description = sDescription;
             Type = type;
         }
 
-        public string Name { get; private set; }
         public DocumentTemplateType Type { get; private set; }
     }
 

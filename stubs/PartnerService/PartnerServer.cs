@@ -59,7 +59,7 @@ namespace PartnerService
                 try { ctx = listener.GetContext(); }
                 catch { return; }
                 try { Handle(ctx); }
-                catch (Exception ex) { Answer(ctx, 500, new { error = ex.Message }); }
+                catch (Exception ex) { try { Answer(ctx, 500, new { error = ex.Message }); } catch { } }
             }
         }
 
