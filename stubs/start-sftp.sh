@@ -13,6 +13,10 @@ install -d -o "$SFTP_USER" -g "$SFTP_USER" -m 755 "$UPLOAD_DIR"
 install -d -m 700 "$DIR"
 mkdir -p /run/sshd
 [ -f "$DIR/host_ed25519" ] || ssh-keygen -q -t ed25519 -N '' -f "$DIR/host_ed25519"
+# a client key the upload user also accepts, for key authentication
+[ -f "$DIR/client_ed25519" ] || ssh-keygen -q -t ed25519 -N '' -f "$DIR/client_ed25519"
+install -d -o "$SFTP_USER" -g "$SFTP_USER" -m 700 "/home/$SFTP_USER/.ssh"
+install -o "$SFTP_USER" -g "$SFTP_USER" -m 600 "$DIR/client_ed25519.pub" "/home/$SFTP_USER/.ssh/authorized_keys"
 cat > "$DIR/sshd_config" <<CONF
 ListenAddress 127.0.0.1
 Port $PORT

@@ -36,11 +36,20 @@ namespace LoanExport.Tests
 			Assert.False(string.IsNullOrEmpty(api.GetAuthToken()));
 
 			byte[] bytesPdf = { 0x25, 0x50, 0x44, 0x46, 0x00, 0xFF, 0x80 };
-			string sUuid = api.PostLoanData(new Dictionary<string, string> { { "Originator Loan Number", "L-1001" } }, "L-1001.pdf", bytesPdf);
+			string sUuid = api.PostLoanData(new Dictionary<string, string> { { "Originator Loan Number", "L-1001" }, { "Borrower", "Jos\u00e9 M\u00fcller" } }, "L-1001.pdf", bytesPdf);
 
 			string sDir = Path.Combine(sStore, sUuid);
 			Assert.Equal(bytesPdf, File.ReadAllBytes(Path.Combine(sDir, "L-1001.pdf")));
-			Assert.Equal("{\"Originator Loan Number\":\"L-1001\"}", File.ReadAllText(Path.Combine(sDir, "file_data.json")));
+			Assert.Equal("{\"Originator Loan Number\":\"L-1001\",\"Borrower\":\"Jos\u00e9 M\u00fcller\"}", File.ReadAllText(Path.Combine(sDir, "file_data.json")));
+		}
+
+		[Fact]
+		public void GetAuthToken_CredentialsWithFormCharacters()
+		{
+			var other = new PartnerServer(0, "dd api", "p&w=+%1", sStore);
+			other.Start();
+			try { Assert.False(string.IsNullOrEmpty(new API(other.RootUrl.TrimEnd('/'), "dd api", "p&w=+%1").GetAuthToken())); }
+			finally { other.Stop(); }
 		}
 
 		[Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using BelroRen;
 using BelroRen.Encompass;
 using DalraLor;
@@ -19,6 +20,9 @@ namespace LoanExport.Tests
 		[Fact]
 		public void RDBFieldChecker_PrefixCaseAndListMessage()
 		{
+			// a load that fails (a session not started) leaves nothing cached
+			typeof(RDBFieldChecker).GetField("hashRdbFieldIDs", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			Assert.Throws<NullReferenceException>(() => RDBFieldChecker.CheckFieldDontThrow(new Session(), "364"));
 			Session session = TestUtil.NewSession();
 			Assert.True(RDBFieldChecker.CheckFieldDontThrow(session, "fields.cx.dd.export "));
 			Assert.True(RDBFieldChecker.CheckFieldDontThrow(session, "MS.FUN"));

@@ -169,6 +169,16 @@ namespace LoanExport.Tests
 				});
 				Assert.Equal(DialogResult.OK, frm.ShowDialog());
 				Assert.Equal("4002", frm.SELECTED_FIELD_ID);
+
+				// a later dialog that asks for multi-instance fields gets them
+				frm = new FrmFieldLookup(SESSION, null, null, "milestone date", true);
+				TestUtil.OnNextDialog(f =>
+				{
+					ListView lv = LV(f, "lvFields");
+					Assert.Equal("LOG.MS.DATE", lv.VirtualListSize == 1 ? lv.Items[0].SubItems[1].Text : "");
+					Click(f, "btnCancel");
+				});
+				frm.ShowDialog();
 				ResetCache(typeof(FrmFieldLookup), "lstStandardAndVirtual");
 			});
 		}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -147,6 +148,33 @@ namespace LoanExport.Tests
 			Assert.True(match.DocTitleMatches(docCD));
 			Assert.False(match.DocTitleMatches(docNotes));
 			loan.Close();
+		}
+
+		[Fact]
+		public void MoveUpDown_KeepsSelectedBlockAtEitherEnd()
+		{
+			TestUtil.UI(() =>
+			{
+				List<string> lst = new List<string> { "a", "b", "c", "d" };
+				using (Form frm = new Form())
+				{
+					ListView lv = new ListView { MultiSelect = true };
+					frm.Controls.Add(lv);
+					frm.Show();
+					Func<Action<ListView, List<string>>, int[], string> move = (mover, arrSel) =>
+					{
+						lv.Items.Clear();
+						for (int i = 0; i < lst.Count; i++)
+							lv.Items.Add(new ListViewItem(lst[i]) { Name = i.ToString(), Selected = Array.IndexOf(arrSel, i) >= 0 });
+						mover(lv, lst);
+						return string.Concat(lst) + " " + string.Join(",", lv.SelectedItems.Cast<ListViewItem>().Select(x => x.Name));
+					};
+					Assert.Equal("abcd 0,1", move(UtilsUI.ListViewMoveUp, new[] { 0, 1 }));
+					Assert.Equal("acbd 0,1", move(UtilsUI.ListViewMoveUp, new[] { 0, 2 }));
+					Assert.Equal("acbd 2,3", move(UtilsUI.ListViewMoveDown, new[] { 2, 3 }));
+					Assert.Equal("bacd 1,2", move(UtilsUI.ListViewMoveDown, new[] { 0, 1 }));
+				}
+			});
 		}
 
 		// ----------------------------------------------------------

@@ -40,6 +40,19 @@ namespace LoanExport.Tests
 			finally { File.Delete(sPath); }
 		}
 
+		[Fact]
+		public void UploadFile_WithKeyFileAndWrongPassword_UsesKey()
+		{
+			string sName = "key-" + Guid.NewGuid().ToString("N") + ".pdf";
+			File.Copy(Env("SFTP_KEY", "/var/lib/loanexport-sftp/client_ed25519"), "rsa.key", true);
+			try { SFTP_UPLOAD.UploadFileThrowOnError(Settings("wrong-pass", null), sName, new byte[] { 7, 8 }); }
+			finally { File.Delete("rsa.key"); }
+
+			string sPath = Path.Combine(sUploadDir, sName);
+			try { Assert.Equal(new byte[] { 7, 8 }, File.ReadAllBytes(sPath)); }
+			finally { File.Delete(sPath); }
+		}
+
 		[Theory]
 		[InlineData("wrong-pass", null, "Cannot Connect to SFTP Server: ")]
 		[InlineData(null, "/no-such-folder", "Cannot Upload File: ")]

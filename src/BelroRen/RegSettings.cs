@@ -90,9 +90,9 @@ namespace BelroRen
         /// <returns></returns>
         public string ReadPwd(string sParam, string sDefault)
         {
-            // A missing value decodes to an empty string.
-            string pwdE = ReadStr(sParam, "").Trim(); // read (default to "")
-            return DecodePwd(pwdE);
+            // A missing value gives sDefault.
+            string pwdE = ReadStr(sParam, null); // read (null when missing)
+            return (pwdE == null) ? sDefault : DecodePwd(pwdE.Trim());
         }
 
         #endregion

@@ -115,9 +115,9 @@ namespace DalraLor
 				// Check log file
 				//
 
-				sLogFile = txtLogFile.Text.Trim();
-				// The log path is required before a run can start. It is also checked when Stop is
-				// pressed.
+				if (thProcessor == null) sLogFile = txtLogFile.Text.Trim();
+				// The log path is required before a run can start. A run keeps the path it started
+				// with, whatever the box holds when Stop is pressed.
 				if (string.IsNullOrEmpty(sLogFile))
 				{
 					throw new Exception("Please specify Log File for summary of this loan export.");

@@ -430,12 +430,12 @@ namespace DalraLor
                                 {
                                     //something odd
                                     rec.file_content = file_in_encompass_document.Data;
-                                    // If even the name-based conversion fails, the raw Data is
-                                    // kept unconverted and the error is saved. It is raised only
-                                    // if a later conversion also fails.
+                                    // If even the name-based conversion fails, the error is saved
+                                    // and raised below, so no unconverted file is exported.
                                     content_extension_error = exx.Message;
                                 }
                             }
+                            if (!String.IsNullOrEmpty(content_extension_error)) throw new Exception(content_extension_error);
 
                             //make sure it ends with .pdf
                             if (examined_extension.EndsWith("PDF", StringComparison.OrdinalIgnoreCase))
@@ -483,8 +483,8 @@ namespace DalraLor
 
         /// <summary>
         /// Converts a file by adding it to the loan as an image attachment, reading back the
-        /// attachment's Data, and then removing it. The loan is changed briefly, and if reading
-        /// Data throws, the attachment is left behind.
+        /// attachment's Data, and then removing it, also when reading Data throws. The loan is
+        /// changed briefly.
         /// </summary>
         private byte[] ConvertFileToPDF(byte[] file_in, string sFileExtension)
         {
@@ -492,9 +492,9 @@ namespace DalraLor
             
             Attachment attach = LOAN.Attachments.AddObjectImage(data_obj, sFileExtension);
             
-            byte[] buffer_pdf = attach.Data;
-            
-            LOAN.Attachments.Remove(attach);
+            byte[] buffer_pdf = null;
+            try { buffer_pdf = attach.Data; }
+            finally { LOAN.Attachments.Remove(attach); }
 
             return buffer_pdf;
         }

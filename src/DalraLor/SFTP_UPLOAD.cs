@@ -8,7 +8,7 @@ namespace DalraLor
     {
         /// <summary>
         /// Offers password and private-key authentication, with the key file read from "rsa.key"
-        /// relative to the working directory. Any failure is rethrown as a plain Exception prefixed
+        /// relative to the working directory when it is there. Any failure is rethrown as a plain Exception prefixed
         /// with the last stage reached.
         /// </summary>
         public static void UploadFileThrowOnError(RecSETTINGS settings, string sFileName, byte[] file_bytes)
@@ -21,7 +21,8 @@ namespace DalraLor
                 ConnectionInfo connectionInfo = new ConnectionInfo(settings.DortaDorSftpServer,
                 settings.DortaDorSftpPort, settings.DortaDorSftpUser,
                     new PasswordAuthenticationMethod(settings.DortaDorSftpUser, settings.GetDortaDorSftpPassword()),
-                    new PrivateKeyAuthenticationMethod(sRSAKeyFile));
+                    new PrivateKeyAuthenticationMethod(settings.DortaDorSftpUser, File.Exists(sRSAKeyFile)
+                        ? new PrivateKeyFile[] { new PrivateKeyFile(sRSAKeyFile) } : new PrivateKeyFile[0]));
 
                 // sStage is set before each step so the error message names the step that failed.
                 sStage = "Cannot Connect to SFTP Server";

@@ -9,8 +9,8 @@ namespace DalraLor
     {
         /// <summary>
         /// Each item's Name must hold its index in lst as an integer string, or int.Parse throws.
-        /// Moves every selected entry of lst up one place and then selects the rows named by the
-        /// new indexes.
+        /// Moves every selected entry of lst up one place, except a selected block at the top, and
+        /// then selects the rows named by the new indexes.
         /// </summary>
         public static void ListViewMoveUp<T>(ListView lv, List<T> lst)
         {
@@ -21,23 +21,25 @@ namespace DalraLor
             {
                 int nIndex = int.Parse(lvi.Name);
                 indexes.Add(nIndex);
-                if (nIndex > 0) { new_sel.Add(nIndex - 1); }
             }
             // Ascending order keeps a contiguous block in order: with 2 and 3 selected, 2 goes to
             // 1 and then 3 goes to 2. In descending order, 3 would first swap with 2.
             indexes.Sort();
 
             // Move appropriate items in source list
+            int nTop = 0;   // selected entries from index 0 down that cannot move
             foreach (int nIndex in indexes)
             {
-                // The entry at index 0 cannot move up, so it is left in place and gets no new
-                // selection.
-                if (nIndex > 0)
+                // A selected block that starts at index 0 cannot move up, so it is left in place
+                // and stays selected.
+                if (nIndex > nTop)
                 {
                     T mover = lst[nIndex];
                     lst.RemoveAt(nIndex);	// Remove
                     lst.Insert(nIndex - 1, mover);	// Insert into new spot
+                    new_sel.Add(nIndex - 1);
                 }
+                else { new_sel.Add(nIndex); nTop++; }
             }
 
             // Reselect items
@@ -61,22 +63,23 @@ namespace DalraLor
             {
                 int nIndex = int.Parse(lvi.Name);
                 indexes.Add(nIndex);
-                // The last entry cannot move down, so it gets no new selection.
-                if (nIndex < (lst.Count - 1)) new_sel.Add(nIndex + 1);
             }
             // Descending order does for a downward move what ascending order does in
             // ListViewMoveUp, so a selected block slides down without reversing.
             indexes.Sort(SortIntDesc);
 
             // Move appropriate items in source list
+            int nBottom = lst.Count - 1;    // a selected block that ends at the last entry stays
             foreach (int nIndex in indexes)
             {
-                if (nIndex < (lst.Count - 1))
+                if (nIndex < nBottom)
                 {
                     T mover = lst[nIndex];
                     lst.RemoveAt(nIndex);	// Remove
                     lst.Insert(nIndex + 1, mover);	// Insert into new spot
+                    new_sel.Add(nIndex + 1);
                 }
+                else { new_sel.Add(nIndex); nBottom--; }
             }
 
             // Reselect items

@@ -44,7 +44,7 @@ namespace SymeRio
         {
             // The response must be a JSON array. The token is taken from its first element and
             // kept in AuthToken.
-            string sPostParams = "api-username=" + ApiUser + "&api-password=" + ApiPassword;
+            string sPostParams = "api-username=" + Uri.EscapeDataString(ApiUser) + "&api-password=" + Uri.EscapeDataString(ApiPassword);
 
             string sResponse = JsonWebRequest.DoPost(urls.Auth, 15000,
                 "application/x-www-form-urlencoded", sPostParams);

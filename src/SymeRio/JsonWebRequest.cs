@@ -41,16 +41,17 @@ namespace SymeRio
 
             if (sPostParams != null && sPostParams.Length > 0)
             {
-                // ASCII encoding turns every character above 127 into '?'.
-                System.Text.ASCIIEncoding encoding = new System.Text.ASCIIEncoding();
+                // UTF-8, without a byte order mark.
+                System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
                 Byte[] bytesPost = encoding.GetBytes(sPostParams);
 
                 req.ContentLength = bytesPost.Length;
 
-                Stream os = req.GetRequestStream();
-
-                os.Write(bytesPost, 0, bytesPost.Length);
-                os.Close();
+                using (Stream os = req.GetRequestStream())
+                {
+                    os.Write(bytesPost, 0, bytesPost.Length);
+                    os.Close();
+                }
             }
             else
             {
@@ -63,9 +64,8 @@ namespace SymeRio
             {
                 using (Stream responseStream = httpResponse.GetResponseStream())
                 {
-                    // Decoded with the system ANSI code page, whatever charset the response
-                    // declares.
-                    using (StreamReader streamReader = new StreamReader(responseStream, System.Text.Encoding.Default))
+                    // Decoded as UTF-8.
+                    using (StreamReader streamReader = new StreamReader(responseStream, System.Text.Encoding.UTF8))
                     {
                         sResponse = streamReader.ReadToEnd();
                         streamReader.Close();
@@ -73,7 +73,6 @@ namespace SymeRio
 
                     responseStream.Close();
                 }
-                httpResponse.Close();
 
 
                 if (httpResponse.StatusCode != HttpStatusCode.OK && httpResponse.StatusCode != HttpStatusCode.Created)
@@ -83,6 +82,7 @@ namespace SymeRio
                     if (msg.Length > 1000) msg = msg.Substring(0, 1000);
                     throw new Exception(msg);
                 }
+                httpResponse.Close();
             }
 
             if (sResponse == null)

@@ -43,7 +43,9 @@ namespace BelroRen.Encompass
         public static bool CheckFieldDontThrow(Session session, string sFieldID)
         {
             if (hashRdbFieldIDs == null) {
-                hashRdbFieldIDs = new HashSet<string>();
+                // Filled aside and kept only once complete, so a failed or concurrent load never
+                // leaves an empty or partial set in the cache.
+                HashSet<string> hashLoaded = new HashSet<string>();
 
                 EllieMae.Encompass.Collections.ReportingFieldDescriptorList rdblist = session.Reports.GetReportingDatabaseFields();
                 foreach (EllieMae.Encompass.Reporting.ReportingFieldDescriptor rdbFD in rdblist) {
@@ -53,8 +55,9 @@ namespace BelroRen.Encompass
                     if (sID.StartsWith("FIELDS.", StringComparison.OrdinalIgnoreCase)) {
                         sID = sID.Substring("FIELDS.".Length);
                     }
-                    if (!hashRdbFieldIDs.Contains(sID)) hashRdbFieldIDs.Add(sID);
+                    if (!hashLoaded.Contains(sID)) hashLoaded.Add(sID);
                 }
+                hashRdbFieldIDs = hashLoaded;
             }
 
             sFieldID = MakeFieldKey(sFieldID);

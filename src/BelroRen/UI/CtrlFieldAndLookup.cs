@@ -179,6 +179,7 @@ namespace BelroRen.UI
 				if (frm.SELECTED_FIELD_ID != null) {
 					txtField.Text = frm.SELECTED_FIELD_ID;
 				}
+				frm.Dispose();
 			}
 		}
 

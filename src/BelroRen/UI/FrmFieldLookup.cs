@@ -269,12 +269,13 @@ namespace BelroRen.UI
         }
 
         /// <summary>
-        /// Static, so the standard and virtual list is built once per process and shared by every
-        /// instance of this dialog. The include-multi-instance flag and the session in use at that
-        /// first load decide its contents for all later dialogs. Custom fields are rebuilt on every
-        /// load.
+        /// Static, so the standard and virtual list is built once and shared by every instance of
+        /// this dialog. It is built again when a dialog uses another session or include-multi-instance
+        /// flag than the ones it was built with. Custom fields are rebuilt on every load.
         /// </summary>
         private static List<RecField> lstStandardAndVirtual = null;
+        private static Session sessionStandardAndVirtual = null;
+        private static bool bStandardAndVirtualMultiInstance = false;
         private List<RecField> lstAllFields = new List<RecField>();
         private List<RecField> lstFilteredFields = new List<RecField>();
         #endregion // Members
@@ -325,10 +326,10 @@ namespace BelroRen.UI
             {
                 SESSION.Loans.FieldDescriptors.Refresh();
 
-                // Only the first load fills this cache. A later dialog that asks for
-                // multi-instance fields still gets whatever the first dialog's flag allowed for
-                // standard and virtual fields.
-                if (lstStandardAndVirtual == null)
+                // The cache is filled again when the session or the multi-instance flag differs
+                // from the ones it was filled with.
+                if (lstStandardAndVirtual == null || sessionStandardAndVirtual != SESSION
+                    || bStandardAndVirtualMultiInstance != bIncludeMultiInstance)
                 {
                     lstStandardAndVirtual = new List<RecField>();
                     foreach (FieldDescriptor fdStandard in SESSION.Loans.FieldDescriptors.StandardFields)
@@ -348,6 +349,8 @@ namespace BelroRen.UI
                         }
                     }
                     lstStandardAndVirtual.Sort(RecField.SortByFieldID);
+                    sessionStandardAndVirtual = SESSION;
+                    bStandardAndVirtualMultiInstance = bIncludeMultiInstance;
                 }
 
                 List<RecField> lstCustom = new List<RecField>();
