@@ -99,6 +99,25 @@ namespace LoanExport.Tests
 		}
 
 		[Fact]
+		public void BatchExport_LoanGoneBeforeItsTurn_IsLoggedAndTheRunGoesOn()
+		{
+			string[] arrRows = RunBatch(Path.Combine(sData, "batch.log"), false, out string sLastLine,
+				() => File.Delete(Path.Combine(sData, "Loans", "1003.xml")));
+
+			Assert.Equal("1003 0 ERROR: Loan not found: {44bafbd3-69ce-4bdb-a4df-151a7f795a94}", arrRows[1]);
+			Assert.Equal("Processed:  2 ok - 2 errors", sLastLine);
+		}
+
+		[Fact]
+		public void BatchExport_LogFileThatCannotBeWritten_EndsTheRunWithItsError()
+		{
+			string[] arrRows = RunBatch(Path.Combine(sData, "no-such-folder", "batch.log"), false, out string sLastLine);
+
+			Assert.Equal("1002 4 OK", arrRows[0]);
+			Assert.StartsWith("ERROR: Could not find a part of the path", sLastLine);
+		}
+
+		[Fact]
 		public void ErrorReport_ListsFailedLoans_OpenSelectedLoanGoesToTheReviewForm()
 		{
 			Loan loan = TestUtil.OpenLoan(session, "1001");
@@ -132,9 +151,10 @@ namespace LoanExport.Tests
 
 		// ----------------------------------------------------------
 
-		/// <summary>Runs FrmBatchExport (pressing Stop once the first loan started, when bStop) and gives
-		/// each row as "number files status", and the last line of the error summary.</summary>
-		private string[] RunBatch(string sLog, bool bStop, out string sLastLine)
+		/// <summary>Runs FrmBatchExport (beforeGO runs just before GO; Stop is pressed once the first loan
+		/// started, when bStop) and gives each row as "number files status", and the last line of the
+		/// error summary.</summary>
+		private string[] RunBatch(string sLog, bool bStop, out string sLastLine, Action beforeGO = null)
 		{
 			string[] arrRows = null;
 			string sLast = null;
@@ -146,13 +166,14 @@ namespace LoanExport.Tests
 					ListView lv = TestUtil.Find<ListView>(frm, "lvLoans");
 					Button btnGO = TestUtil.Find<Button>(frm, "btnGOorSTOP");
 					TestUtil.Find<TextBox>(frm, "txtLogFile").Text = sLog;
+					if (beforeGO != null) beforeGO();
 					btnGO.PerformClick();
 					if (bStop)
 					{
 						TestUtil.WaitFor(() => lv.Items[0].SubItems[7].Text != "");
 						btnGO.PerformClick();
 					}
-					else Assert.True(TestUtil.WaitFor(() => btnGO.Text == "Finished"));
+					else Assert.True(TestUtil.WaitFor(() => btnGO.Text != "Stop"));
 					arrRows = lv.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text + " " + i.SubItems[4].Text + " " + i.SubItems[7].Text).ToArray();
 					sLast = TestUtil.Find<TextBox>(frm, "txtErrorLog").Lines.Last(s => s != "");
 					frm.Close();

@@ -227,7 +227,8 @@ namespace DalraLor
 			}
 			catch (Exception ex)
 			{
-				AddToLog_Str("ERROR: " + ex.Message);
+				// The error can be the log file itself failing, so writing it there may fail too.
+				try { AddToLog_Str("ERROR: " + ex.Message); } catch { }
 				AddToErrorTextbox("ERROR: " + ex.Message);
 				ThreadFinishedSetGoButton("Error");
 			}
@@ -531,7 +532,7 @@ namespace DalraLor
 				loan_summary.ExportSuccess = "";
 				loan_summary.ExportError = ex.Message;
 
-				// The loan can still be null here if Open threw. SetField is still called with it.
+				// The loan can still be null here if Open threw. SetField then sets nothing.
 				SetField(loan, SETTINGS.EncompassFieldID_Success, "");
 				SetField(loan, SETTINGS.EncompassFieldID_SuccessID, "");
 				SetField(loan, SETTINGS.EncompassFieldID_Error, loan_summary.ExportError);
@@ -600,7 +601,7 @@ namespace DalraLor
 		/// </summary>
 		private void SetField(Loan loan, string sFieldID, string sValue)
 		{
-			if (string.IsNullOrEmpty(sFieldID)) return; // No Setting
+			if (string.IsNullOrEmpty(sFieldID) || loan == null) return; // No Setting, or no loan
 
 			UtilsE.SetFieldNoRules(loan, sFieldID, sValue);
 		}
