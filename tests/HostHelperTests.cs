@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using BelroRen;
 using BelroRen.Encompass;
 using DalraLor;
@@ -21,7 +20,7 @@ namespace LoanExport.Tests
 		public void RDBFieldChecker_PrefixCaseAndListMessage()
 		{
 			// a load that fails (a session not started) leaves nothing cached
-			typeof(RDBFieldChecker).GetField("hashRdbFieldIDs", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			TestUtil.ResetCache(typeof(RDBFieldChecker), "hashRdbFieldIDs");
 			Assert.Throws<NullReferenceException>(() => RDBFieldChecker.CheckFieldDontThrow(new Session(), "364"));
 			Session session = TestUtil.NewSession();
 			Assert.True(RDBFieldChecker.CheckFieldDontThrow(session, "fields.cx.dd.export "));

@@ -51,11 +51,6 @@ namespace LoanExport.Tests
 			ctrl.GetType().GetMethod(sMethod, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(ctrl, new object[] { e });
 		}
 
-		static void ResetCache(Type type, string sField)
-		{
-			type.GetField(sField, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		}
-
 		[Fact]
 		public void RecAcl_BypassThenUserRuleThenPersonaRules()
 		{
@@ -154,7 +149,7 @@ namespace LoanExport.Tests
 		{
 			TestUtil.UI(() =>
 			{
-				ResetCache(typeof(FrmFieldLookup), "lstStandardAndVirtual");
+				TestUtil.ResetCache(typeof(FrmFieldLookup), "lstStandardAndVirtual");
 				FrmFieldLookup frm = new FrmFieldLookup(SESSION, null);
 				frm.sFilter = "borrower name";
 				TestUtil.OnNextDialog(f =>
@@ -179,7 +174,7 @@ namespace LoanExport.Tests
 					Click(f, "btnCancel");
 				});
 				frm.ShowDialog();
-				ResetCache(typeof(FrmFieldLookup), "lstStandardAndVirtual");
+				TestUtil.ResetCache(typeof(FrmFieldLookup), "lstStandardAndVirtual");
 			});
 		}
 
@@ -188,7 +183,7 @@ namespace LoanExport.Tests
 		{
 			TestUtil.UI(() =>
 			{
-				ResetCache(typeof(FrmFieldLookup), "lstStandardAndVirtual");
+				TestUtil.ResetCache(typeof(FrmFieldLookup), "lstStandardAndVirtual");
 				CtrlFieldAndLookup ctrl = new CtrlFieldAndLookup();
 				int nChanges = 0;
 				ctrl.OnChange += delegate { nChanges++; };
@@ -213,7 +208,7 @@ namespace LoanExport.Tests
 					Assert.NotEqual(System.Drawing.Color.Red, txt.ForeColor);
 					Assert.Equal("1109", ctrl.GetFieldDescriptor().FieldID);
 				}
-				ResetCache(typeof(FrmFieldLookup), "lstStandardAndVirtual");
+				TestUtil.ResetCache(typeof(FrmFieldLookup), "lstStandardAndVirtual");
 			});
 		}
 
@@ -222,7 +217,7 @@ namespace LoanExport.Tests
 		{
 			TestUtil.UI(() =>
 			{
-				ResetCache(typeof(CtrlLoanFolders), "lstAllFolders");
+				TestUtil.ResetCache(typeof(CtrlLoanFolders), "lstAllFolders");
 				List<string> lst = new List<string> { "closed loans" };
 				CtrlLoanFolders ctrl = new CtrlLoanFolders();
 				using (Host(ctrl))
@@ -235,7 +230,7 @@ namespace LoanExport.Tests
 					lv.Items[1].Checked = false;
 					Assert.Equal(new[] { "My Pipeline" }, lst);
 				}
-				ResetCache(typeof(CtrlLoanFolders), "lstAllFolders");
+				TestUtil.ResetCache(typeof(CtrlLoanFolders), "lstAllFolders");
 			});
 		}
 

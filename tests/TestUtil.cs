@@ -164,6 +164,12 @@ namespace LoanExport.Tests
 			return (DalraLor.RecSETTINGS)fh.GetType().GetField("SETTINGS", flags).GetValue(fh);
 		}
 
+		/// <summary>Empties a class's static cache, so the next use fills it again.</summary>
+		public static void ResetCache(Type type, string sField)
+		{
+			type.GetField(sField, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		}
+
 		/// <summary>Finds a child control by name anywhere in the form.</summary>
 		public static T Find<T>(Control parent, string sName) where T : Control
 		{

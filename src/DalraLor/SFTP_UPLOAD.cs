@@ -8,8 +8,8 @@ namespace DalraLor
     {
         /// <summary>
         /// Offers password and private-key authentication, with the key file read from "rsa.key"
-        /// relative to the working directory when it is there. Any failure is rethrown as a plain Exception prefixed
-        /// with the last stage reached.
+        /// relative to the working directory when it is there. Any failure is rethrown as a plain
+        /// Exception prefixed with the last stage reached.
         /// </summary>
         public static void UploadFileThrowOnError(RecSETTINGS settings, string sFileName, byte[] file_bytes)
         {
